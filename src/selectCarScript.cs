@@ -1,0 +1,27 @@
+/*
+ * When a saved car index exists, points the followTargetCar on camera at cars[carIndex], using
+ * this component's carIndex field rather than the saved value.
+ */
+using System;
+using UnityEngine;
+using Random = UnityEngine.Random;
+
+public class selectCarScript : MonoBehaviour
+{
+    public GameObject[] cars;
+    public Camera camera;
+    public int carIndex;
+    // Use this for initialization
+    void Start()
+    {
+        if (PlayerPrefs.HasKey("carIndex"))
+        {
+            camera.gameObject.GetComponent<followTargetCar>().target = cars[carIndex].transform;
+        }
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+    }
+}

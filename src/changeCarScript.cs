@@ -147,6 +147,10 @@ public class changeCarScript : MonoBehaviour
                 carIndex = cars.Length - 1;
             }
         }
+        if (Input.GetKeyDown("n"))
+        {
+            Next();
+        }
         // isTouched makes a touch act once: it is set after the first touch is handled and cleared
         // only when no fingers are down, so a held finger does not keep changing cars.
         if (!isTouched && Input.touchCount > 0)
@@ -185,13 +189,6 @@ public class changeCarScript : MonoBehaviour
             }
             touchCoord = Input.GetTouch(0).position;
             if (touchCoord.x > Screen.width - 150 && touchCoord.x < Screen.width - 22 && touchCoord.y > 22 && touchCoord.y < 102)
-            {
-                Next();
-            }
-
-            // The n key is checked inside the touch branch, so it acts only while a new touch is
-            // being handled.
-            if (Input.GetKeyDown("n"))
             {
                 Next();
             }

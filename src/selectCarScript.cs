@@ -1,6 +1,6 @@
 /*
- * When a saved car index exists, points the followTargetCar on camera at cars[carIndex], using
- * this component's carIndex field rather than the saved value.
+ * When a saved car index exists, sets carIndex from it and points the followTargetCar on camera at
+ * cars[carIndex].
  */
 using System;
 using UnityEngine;
@@ -16,6 +16,7 @@ public class selectCarScript : MonoBehaviour
     {
         if (PlayerPrefs.HasKey("carIndex"))
         {
+            carIndex = PlayerPrefs.GetInt("carIndex");
             camera.gameObject.GetComponent<followTargetCar>().target = cars[carIndex].transform;
         }
     }

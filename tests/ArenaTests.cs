@@ -188,7 +188,7 @@ public class ArenaTests : Play
     }
 
     [Theory]
-    [InlineData(590, 100, "loading", 0)]
+    [InlineData(590, 100, null, 0)]
     [InlineData(790, 100, "loading", 1)]
     [InlineData(1210, 500, "garage", 1)]
     public void AndroidPauseMenu(float x, float y, string level, int ads)
@@ -198,7 +198,7 @@ public class ArenaTests : Play
         int shown = AdmobAd.Instance().shows;
         Touch(1230, 670);
         Assert.True(player.isPaused);
-        Application.loadedLevelName = "loading";
+        Application.loadedLevelName = null;
         Touch(x, y);
         Assert.Equal(1, Time.timeScale);
         Assert.Equal(level, Application.loadedLevelName);

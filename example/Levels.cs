@@ -112,8 +112,9 @@ public static class Levels
         var result = new GameObject("player place").AddComponent<playerPlaceScript>();
         foreach (var car in cars)
         {
-            car.GetComponent<CarControl>().target = cars.Where(other => other != car).ToArray();
-            car.GetComponent<CarControl>().playerPlace = result.gameObject;
+            var control = car.GetComponent<CarControl>();
+            control.target = cars.Where(other => other != car).ToArray();
+            control.playerPlace = result.gameObject;
         }
         result.cars = cars;
         result.playerLoose = Texture("you lose");

@@ -100,7 +100,7 @@ public class ArenaTests : Play
 
     [Theory]
     [InlineData(0, 40)]
-    [InlineData(200, 40 - 200 * 3.5f / 3.5f * 0.5f * 2 * 3.14f * 60 / 1000 / 3)]
+    [InlineData(200, 40 - 200 * 0.5f * 2 * 3.14f * 60 / 1000 / 3)]
     [InlineData(600, 10)]
     public void SteeringNarrowsWithSpeed(float rpm, float steer)
     {

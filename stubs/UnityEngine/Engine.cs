@@ -11,7 +11,7 @@ namespace UnityEngine
     {
         public static readonly List<GameObject> objects = new List<GameObject>();
 
-        // Builds a level by name; set by the host.
+        // Replaces the current level with the one named; set by the host.
         public static Action<string> loadLevel;
 
         // One frame: Start once on each behaviour before its first Update, then FixedUpdate (only
@@ -35,13 +35,10 @@ namespace UnityEngine
             Send("LateUpdate");
             Input.keysDown.Clear();
             Input.touches = new Touch[0];
-            if (Application.levelToLoad != null)
-            {
-                Application.loadedLevelName = Application.levelToLoad;
-                Application.levelToLoad = null;
-                objects.Clear();
-                loadLevel(Application.loadedLevelName);
-            }
+            var level = Application.levelToLoad;
+            Application.levelToLoad = null;
+            if (level != null)
+                loadLevel(level);
         }
 
         static void Send(string message)

@@ -15,7 +15,6 @@ namespace UnityEngine
     {
         public float x, y, z;
         public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-        public static readonly Vector3 zero = new Vector3(0, 0, 0);
         public static readonly Vector3 forward = new Vector3(0, 0, 1);
         public float magnitude { get { return ((N.Vector3)this).Length(); } }
         public static implicit operator N.Vector3(Vector3 v) { return new N.Vector3(v.x, v.y, v.z); }
@@ -23,7 +22,6 @@ namespace UnityEngine
         public static Vector3 operator +(Vector3 a, Vector3 b) { return N.Vector3.Add(a, b); }
         public static Vector3 operator -(Vector3 a, Vector3 b) { return N.Vector3.Subtract(a, b); }
         public static Vector3 operator *(Vector3 a, float d) { return (N.Vector3)a * d; }
-        public override string ToString() { return "(" + x.ToString("0.00") + ", " + y.ToString("0.00") + ", " + z.ToString("0.00") + ")"; }
     }
 
     public struct Quaternion

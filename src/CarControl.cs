@@ -44,7 +44,7 @@ public class CarControl : MonoBehaviour {
 	public Transform PoV;
 	public GameObject[] target;
 	private int currentWaypoint=0;
-	public static Vector3 RelativeWaypointPosition;
+	public Vector3 RelativeWaypointPosition;
 	public static int lap;
 	private float averageWheelRPM = 0.0f;
     private int wheelDriveCount = 0;
@@ -123,7 +123,7 @@ AdmobAd.Instance().LoadInterstitialAd(true);
 	if(target.Length>0)
 	{
 	if(!human)
-			currentWaypoint=Random.Range(0,target.Length-1);
+			currentWaypoint=Random.Range(0,target.Length);
 	}
 	}
 	// Update is called once per frame
@@ -207,7 +207,7 @@ AdmobAd.Instance().LoadInterstitialAd(true);
 			smoke.SetActive(false);
 			hitPoints=-1;
 		}
-		if (hitPoints<200) {
+		else if (hitPoints<200) {
 			smoke.SetActive(true);
 		
 		}
@@ -364,10 +364,10 @@ AdmobAd.Instance().LoadInterstitialAd(true);
 	}
 	public void CalculateStiffness(){
 		Vector3 LocalVel = transform.InverseTransformDirection (rigidbody.velocity);			
-        // Speed comes from the engine RPM this step, turned back into wheel RPM and multiplied by
-        // the tyre circumference. For example, with a wheel RPM of 500 and a radius of 0.4: 500 ×
+        // Speed comes from the drive wheels' average RPM this step, multiplied by the tyre
+        // circumference. For example, with a wheel RPM of 500 and a radius of 0.4: 500 ×
         // 0.4 × 2 × 3.14 × 60 / 1000 ≈ 75.4 km/h. It is negative when the wheels turn backwards.
-        carSpeedKPH = engineRPM/gearRatio[currentGear]*wColDrive[0].radius*2f*3.14f*60/1000;
+        carSpeedKPH = averageWheelRPM/wheelDriveCount*wColDrive[0].radius*2f*3.14f*60/1000;
 		sqrVelx = LocalVel.x * LocalVel.x;
 		sqrvelz = LocalVel.z * LocalVel.z;
 		if(Mathf.Abs(carSpeedKPH)>10)
@@ -566,30 +566,30 @@ AdmobAd.Instance().LoadInterstitialAd(true);
 			{
 				// Up to eight redraws try to land on a car that is still alive. After that the
 				// target is kept even if it is dead.
-				currentWaypoint = Random.Range(0,target.Length - 1);;
+				currentWaypoint = Random.Range(0,target.Length);;
 				if(!target[currentWaypoint].gameObject.GetComponent<CarControl>().isAlife){
-					currentWaypoint = Random.Range(0,target.Length - 1);
+					currentWaypoint = Random.Range(0,target.Length);
 				}
 				if(!target[currentWaypoint].gameObject.GetComponent<CarControl>().isAlife){
-					currentWaypoint = Random.Range(0,target.Length - 1);
+					currentWaypoint = Random.Range(0,target.Length);
 				}
 				if(!target[currentWaypoint].gameObject.GetComponent<CarControl>().isAlife){
-					currentWaypoint = Random.Range(0,target.Length - 1);
+					currentWaypoint = Random.Range(0,target.Length);
 				}
 				if(!target[currentWaypoint].gameObject.GetComponent<CarControl>().isAlife){
-					currentWaypoint = Random.Range(0,target.Length - 1);
+					currentWaypoint = Random.Range(0,target.Length);
 				}
 				if(!target[currentWaypoint].gameObject.GetComponent<CarControl>().isAlife){
-					currentWaypoint = Random.Range(0,target.Length - 1);
+					currentWaypoint = Random.Range(0,target.Length);
 				}
 				if(!target[currentWaypoint].gameObject.GetComponent<CarControl>().isAlife){
-					currentWaypoint = Random.Range(0,target.Length - 1);
+					currentWaypoint = Random.Range(0,target.Length);
 				}
 				if(!target[currentWaypoint].gameObject.GetComponent<CarControl>().isAlife){
-					currentWaypoint = Random.Range(0,target.Length - 1);
+					currentWaypoint = Random.Range(0,target.Length);
 				}
 				if(!target[currentWaypoint].gameObject.GetComponent<CarControl>().isAlife){
-					currentWaypoint = Random.Range(0,target.Length - 1);
+					currentWaypoint = Random.Range(0,target.Length);
 				}
 			}
 		}

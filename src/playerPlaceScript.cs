@@ -119,12 +119,13 @@ public class playerPlaceScript : MonoBehaviour
                 TouchPosition = Input.GetTouch(0).position;
                 if (TouchPosition.x > 0 && TouchPosition.y > 0)
                 {
-                // Clearing isGameOver stops further ad calls while the garage scene loads
-                // asynchronously.
-                isGameOver = false;
+                // Disabling this script stops further prizes, ad calls and loads while the garage
+                // scene loads asynchronously.
+                enabled = false;
                 AdmobAd.Instance().ShowInterstitialAd();
 				// carregamos a cena Garage
 				Application.LoadLevelAsync("garage");
+				break;
                 }
             }
         }

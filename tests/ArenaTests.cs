@@ -222,7 +222,11 @@ public class ArenaTests : Play
         Assert.Equal(new[] { shown }, new[] { place.playerWin, place.secondPlace, place.thirdPlace, place.playerLoose }.Where(t => t.gameObject.activeSelf).Select(t => t.gameObject.name));
         Assert.Equal(prize, PlayerPrefs.GetInt("playerMoney"));
         int ads = AdmobAd.Instance().shows;
-        Touch(100, 100);
+        // Two fingers, and the garage loads a frame later, as an asynchronous load may.
+        var load = Engine.loadLevel;
+        Engine.loadLevel = level => { Engine.loadLevel = load; Application.levelToLoad = level; };
+        Input.touches = new[] { new Touch { position = new Vector2(100, 100) }, new Touch { position = new Vector2(900, 100) } };
+        Frames(2);
         Assert.Equal(prize, PlayerPrefs.GetInt("playerMoney"));
         Assert.Equal(ads + 1, AdmobAd.Instance().shows);
         Assert.Equal("garage", Application.loadedLevelName);
@@ -254,7 +258,7 @@ public class ArenaTests : Play
         Car(5).transform.position = bot.transform.position + new Vector3(30, 0, 0);
         bot.target = new[] { Car(4).gameObject };
         Frames();
-        bot.target = new[] { Car(4).gameObject, Car(5).gameObject, Car(0).gameObject };
+        bot.target = new[] { Car(4).gameObject, Car(5).gameObject };
         Frames(2);
         Assert.Equal(1, bot.inputSteer, 3);
     }

@@ -15,9 +15,9 @@ namespace UnityEngine
         public static Action<string> loadLevel;
 
         // One frame: Start once on each behaviour before its first Update, then FixedUpdate (only
-        // while time runs), Update and LateUpdate, objects in the order they were created. A level
-        // asked for in the frame replaces the current one at its end. The frame's input is then
-        // cleared, but for the axes.
+        // while time runs), Update and LateUpdate on enabled behaviours, objects in the order they
+        // were created. A level asked for in the frame replaces the current one at its end. The
+        // frame's input is then cleared, but for the axes.
         public static void Frame(float frameTime = 0.02f)
         {
             Time.deltaTime = frameTime * Time.timeScale;
@@ -44,8 +44,9 @@ namespace UnityEngine
         static void Send(string message)
         {
             foreach (var o in objects.ToArray())
-                if (objects.Contains(o))
-                    o.SendMessage(message);
+                if (objects.Contains(o) && o.activeInHierarchy)
+                    foreach (var b in o.components.OfType<MonoBehaviour>().Where(b => b.enabled).ToArray())
+                        b.Call(message);
         }
 
         // Forgets every object and setting, for a new run.

@@ -184,7 +184,7 @@ AdmobAd.Instance().LoadInterstitialAd(true);
 			// local z = 2, so a hit at z = -2 costs 40 points. Contacts at or below y = -0.4,
 			// ground level, do no damage.
 			hitPoints=hitPoints-Mathf.Abs(contPointCoord.z-2)*10;
-			GameObject hit = Instantiate(sparks,point,transform.rotation) as GameObject;
+			Instantiate(sparks,point,transform.rotation);
 			}
 			
 		}
@@ -566,7 +566,7 @@ AdmobAd.Instance().LoadInterstitialAd(true);
 			{
 				// Up to eight redraws try to land on a car that is still alive. After that the
 				// target is kept even if it is dead.
-				currentWaypoint = Random.Range(0,target.Length);;
+				currentWaypoint = Random.Range(0,target.Length);
 				if(!target[currentWaypoint].gameObject.GetComponent<CarControl>().isAlife){
 					currentWaypoint = Random.Range(0,target.Length);
 				}

@@ -205,8 +205,7 @@ public class changeCarScript : MonoBehaviour
         }
         cars[carIndex].SetActive(true);
         #region checkLockedCars
-        char[] chars = new char[6];
-        chars = lockedCars.ToCharArray();
+        char[] chars = lockedCars.ToCharArray();
         // A '0' flag marks the car locked and shows its price. These prices match the thresholds
         // in Start: index 2 unlocks above 1000, 5 above 2000, 3 above 3500, 0 above 5000 and 4
         // above 8000. Index 1 has no price branch, and every string written in Start has '1' at
